@@ -21,7 +21,7 @@ namespace UseCustomColumn {
 		[AccessedThroughProperty("DataGrid1")]
 		private DataGrid _DataGrid1;
 
-		public string ConnStr = "server=localhost;database=Northwind;Integrated Security=SSPI;";
+		public string ConnStr = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 		public WebForm1() {
 			this.Init += new EventHandler(Page_Init);

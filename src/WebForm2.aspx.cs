@@ -19,7 +19,7 @@ namespace UseCustomColumn {
 		[AccessedThroughProperty("DataGrid1")]
 		private DataGrid _DataGrid1;
 
-		public string ConnStr = "server=localhost;database=Northwind;Integrated Security=SSPI;";
+		public string ConnStr = System.Configuration.ConfigurationManager.ConnectionStrings["Northwind"].ConnectionString;
 
 		private object designerPlaceholderDeclaration;
 
