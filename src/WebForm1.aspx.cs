@@ -130,8 +130,11 @@ namespace UseCustomColumn {
 			
 			// Open connection, update, close connection
 			myConn.Open();
-			myComm.ExecuteNonQuery();
-			myConn.Close();
+			try {
+				myComm.ExecuteNonQuery();
+			} finally {
+				myConn.Close();
+			}
 
 			// Set the EditItemIndex to a negative value
 			DataGrid1.EditItemIndex = -1;
