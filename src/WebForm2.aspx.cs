@@ -141,7 +141,7 @@ namespace UseCustomColumn {
 			// Get the selected ID
 			int id = Conversions.ToInteger(list.SelectedValue);
 			// Get the ID of the row
-			int rowid = Int32.Parse(((TableCell)e.Item.Cells[1]).Text);
+			int rowid = Int32.Parse(e.Item.Cells[1].Text);
 			
 			// Create SQL to update
 			string strUpdateSQL = "UPDATE Orders SET ShipVia=@Ship WHERE OrderID=@ID";
